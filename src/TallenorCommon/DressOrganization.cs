@@ -83,8 +83,8 @@ namespace TallenorCommon.DressOrganization
 		{
 			foreach (KeyValuePair<string, SkinnedMeshRenderer> tDressed in new List<KeyValuePair<string, SkinnedMeshRenderer>>(this.mDressedSytleItemLinkedRenderers))
 			{
-				bool tSameCategory = this.mLoadedStyleItems.Exists(delegate(GameObject pItem) { return this.CategoryOf(pItem) == this.CategoryOf(tDressed.Value.gameObject); });
-				if (pTakeOffAll || (pReplaceSameCategory && tSameCategory))
+				string tCategory = this.CategoryOf(tDressed.Value.gameObject);
+				if (pTakeOffAll || (pReplaceSameCategory && this.mLoadedStyleItems.Exists(delegate(GameObject pItem) { return this.CategoryOf(pItem) == tCategory; })))
 				{
 					Destroy(tDressed.Value.gameObject);
 					this.mDressedSytleItemLinkedRenderers.Remove(tDressed.Key);
