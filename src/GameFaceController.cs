@@ -155,15 +155,20 @@ public class GameFaceController : MonoBehaviour
 
         // 變更臉部顏色.
         this.mFaceSkinRenderer = this.FindCurDressedStyleMeshRenderer("face");
-        // The face and body renderers are dereferenced here with no null check, so the null tests
-        // further down never see null; a missing face or body item throws at this point.
-        this.mFaceColor = this.mFaceSkinRenderer.material.color;
+        // A missing face or body item leaves its renderer null; the null tests further down skip it.
+        if (this.mFaceSkinRenderer != null)
+        {
+            this.mFaceColor = this.mFaceSkinRenderer.material.color;
 
-        this.mMegaMorph = mFaceSkinRenderer.gameObject.GetComponent<MegaMorph>();
+            this.mMegaMorph = mFaceSkinRenderer.gameObject.GetComponent<MegaMorph>();
+        }
 
         // 變更身體顏色.
         this.mBodySkinRenderer = this.FindCurDressedStyleMeshRenderer("body");
-        this.mBodyColor = this.mBodySkinRenderer.material.color;
+        if (this.mBodySkinRenderer != null)
+        {
+            this.mBodyColor = this.mBodySkinRenderer.material.color;
+        }
 
         // 變更睫毛.
         SkinnedMeshRenderer mEyelashRenderer = this.FindCurDressedStyleMeshRenderer("eyelash");
@@ -223,24 +228,27 @@ public class GameFaceController : MonoBehaviour
         }
 
         //±作用
-        this.mMegaMorph.SetPercent(0, this.mSelectFaceMode.faceBig);
-        this.mMegaMorph.SetPercent(1, this.mSelectFaceMode.faceLitte);
-        this.mMegaMorph.SetPercent(2, this.mSelectFaceMode.eyeUp);
-        this.mMegaMorph.SetPercent(3, this.mSelectFaceMode.eyeDown);
-        this.mMegaMorph.SetPercent(4, this.mSelectFaceMode.eyeWidth);
-        this.mMegaMorph.SetPercent(5, this.mSelectFaceMode.eyeNarrow);
-        this.mMegaMorph.SetPercent(6, this.mSelectFaceMode.noseDown);
-        this.mMegaMorph.SetPercent(7, this.mSelectFaceMode.noseUp);
-        this.mMegaMorph.SetPercent(8, this.mSelectFaceMode.noseWidth);
-        this.mMegaMorph.SetPercent(9, this.mSelectFaceMode.noseNarrow);
-        this.mMegaMorph.SetPercent(10, this.mSelectFaceMode.noseHigh);
-        this.mMegaMorph.SetPercent(11, this.mSelectFaceMode.noseLow);
-        this.mMegaMorph.SetPercent(12, this.mSelectFaceMode.mouthThick);
-        this.mMegaMorph.SetPercent(13, this.mSelectFaceMode.mouthThin);
-        this.mMegaMorph.SetPercent(14, this.mSelectFaceMode.mouthWidth);
-        this.mMegaMorph.SetPercent(15, this.mSelectFaceMode.mouthNarrow);
-        this.mMegaMorph.SetPercent(16, this.mSelectFaceMode.chinLong);
-        this.mMegaMorph.SetPercent(17, this.mSelectFaceMode.chinShort);
+        if (this.mMegaMorph != null)
+        {
+            this.mMegaMorph.SetPercent(0, this.mSelectFaceMode.faceBig);
+            this.mMegaMorph.SetPercent(1, this.mSelectFaceMode.faceLitte);
+            this.mMegaMorph.SetPercent(2, this.mSelectFaceMode.eyeUp);
+            this.mMegaMorph.SetPercent(3, this.mSelectFaceMode.eyeDown);
+            this.mMegaMorph.SetPercent(4, this.mSelectFaceMode.eyeWidth);
+            this.mMegaMorph.SetPercent(5, this.mSelectFaceMode.eyeNarrow);
+            this.mMegaMorph.SetPercent(6, this.mSelectFaceMode.noseDown);
+            this.mMegaMorph.SetPercent(7, this.mSelectFaceMode.noseUp);
+            this.mMegaMorph.SetPercent(8, this.mSelectFaceMode.noseWidth);
+            this.mMegaMorph.SetPercent(9, this.mSelectFaceMode.noseNarrow);
+            this.mMegaMorph.SetPercent(10, this.mSelectFaceMode.noseHigh);
+            this.mMegaMorph.SetPercent(11, this.mSelectFaceMode.noseLow);
+            this.mMegaMorph.SetPercent(12, this.mSelectFaceMode.mouthThick);
+            this.mMegaMorph.SetPercent(13, this.mSelectFaceMode.mouthThin);
+            this.mMegaMorph.SetPercent(14, this.mSelectFaceMode.mouthWidth);
+            this.mMegaMorph.SetPercent(15, this.mSelectFaceMode.mouthNarrow);
+            this.mMegaMorph.SetPercent(16, this.mSelectFaceMode.chinLong);
+            this.mMegaMorph.SetPercent(17, this.mSelectFaceMode.chinShort);
+        }
 
         //改變眼型
         this.mEyecolorMorph.SetPercent(0, this.mSelectFaceMode.eyeUp);

@@ -138,6 +138,14 @@ public class SelectFaceTests
 			Assert.Equal(60, tEye.GetPercent(1));
 			Assert.Equal(300, tEye.GetPercent(2));
 		}
+
+		// With no face or body item to dress, the rest of the preset is still applied.
+		tDress.UpdateStyleItems(true, false, false);
+		tDress.StyleItemPrefabs = Array.FindAll(tDress.StyleItemPrefabs, delegate(GameObject pPrefab) { return !pPrefab.name.StartsWith("face") && !pPrefab.name.StartsWith("body"); });
+		this.Pick("Face4", null);
+		Assert.Equal(0.9f, this.mData.mUisliderValue[1]);
+		Assert.Equal(20, tDress.mDressedSytleItemLinkedRenderers["eyelash_004"].GetComponent<MegaMorph>().GetPercent(0));
+		Assert.Equal(GameFaceController.PlayStatus.Playing, GameFaceController.SharedController.mPlayStatus);
 	}
 
 	// Taps the face, then pSecondFace while the popup closes, and waits for the face to be applied.
