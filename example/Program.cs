@@ -114,7 +114,6 @@ public static class Program
 		foreach (string tWord in pArgs)
 		{
 			Console.WriteLine("> " + tWord);
-			GameUISpriteIDButton tPopupButton = FindPopupButton(tWord == "close" ? "Close" : "Face" + tWord);
 			if (tWord == "click")
 			{
 				Tap(tButton);
@@ -128,13 +127,14 @@ public static class Program
 				Console.WriteLine("unknown word, skipped");
 				continue;
 			}
-			else if (tPopupButton == null)
-			{
-				Console.WriteLine("no popup up, skipped");
-				continue;
-			}
 			else
 			{
+				GameUISpriteIDButton tPopupButton = FindPopupButton(tWord == "close" ? "Close" : "Face" + tWord);
+				if (tPopupButton == null)
+				{
+					Console.WriteLine("no popup up, skipped");
+					continue;
+				}
 				Tap(tPopupButton);
 			}
 			Engine.RunFrames(120);
