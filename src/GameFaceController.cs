@@ -296,7 +296,7 @@ public class GameFaceController : MonoBehaviour
 
             if (mTar != null)
             {
-                TallenorCommon.DressOrganization.TallenorDressStyleCategoryItemData mDressStyleComponent
+                TallenorDressStyleCategoryItemData mDressStyleComponent
                     = this.mDressController.GetDressStyleCategoryItemData(mTar.gameObject);
 
                 if (mDressStyleComponent != null
@@ -318,62 +318,62 @@ public class GameFaceController : MonoBehaviour
     private float ChangeProgressBarValue(int pGameChangeFaceIndex, SelectFaceModes pSelectFaceMode)
     {
         // Returned for any index without a case, the slider's middle.
-        float num = 0.5f;
+        float progressValue = 0.5f;
         switch (pGameChangeFaceIndex)
         {
             case 0:
                 // 頭髮顏色
-                num = pSelectFaceMode.hairColor.progressValue;
+                progressValue = pSelectFaceMode.hairColor.progressValue;
                 break;
 
             case 1:
                 // 膚色
-                num = pSelectFaceMode.skinColor.progressValue;
+                progressValue = pSelectFaceMode.skinColor.progressValue;
                 break;
 
             case 2:
                 // 臉型 左右.
-                num = this.GetProgressBarValue(pSelectFaceMode.faceBig, pSelectFaceMode.faceLitte);
+                progressValue = this.GetProgressBarValue(pSelectFaceMode.faceBig, pSelectFaceMode.faceLitte);
                 break;
 
             case 3:
                 // 眼睛 上下.
-                num = this.GetProgressBarValue(pSelectFaceMode.eyeUp, pSelectFaceMode.eyeDown);
+                progressValue = this.GetProgressBarValue(pSelectFaceMode.eyeUp, pSelectFaceMode.eyeDown);
                 break;
 
             case 4:
                 // 眼睛 左右.
-                num = this.GetProgressBarValue(pSelectFaceMode.eyeWidth, pSelectFaceMode.eyeNarrow);
+                progressValue = this.GetProgressBarValue(pSelectFaceMode.eyeWidth, pSelectFaceMode.eyeNarrow);
                 break;
 
             case 5:
                 // 鼻子 上下
-                num = this.GetProgressBarValue(pSelectFaceMode.noseDown, pSelectFaceMode.noseUp);
+                progressValue = this.GetProgressBarValue(pSelectFaceMode.noseDown, pSelectFaceMode.noseUp);
                 break;
 
             case 6:
                 // 鼻子 寬度.
-                num = this.GetProgressBarValue(pSelectFaceMode.noseWidth, pSelectFaceMode.noseNarrow);
+                progressValue = this.GetProgressBarValue(pSelectFaceMode.noseWidth, pSelectFaceMode.noseNarrow);
                 break;
 
             case 7:
                 // 鼻子 高度.
-                num = this.GetProgressBarValue(pSelectFaceMode.noseHigh, pSelectFaceMode.noseLow);
+                progressValue = this.GetProgressBarValue(pSelectFaceMode.noseHigh, pSelectFaceMode.noseLow);
                 break;
 
             case 8:
                 // 嘴型 厚度
-                num = this.GetProgressBarValue(pSelectFaceMode.mouthThick, pSelectFaceMode.mouthThin);
+                progressValue = this.GetProgressBarValue(pSelectFaceMode.mouthThick, pSelectFaceMode.mouthThin);
                 break;
 
             case 9:
                 // 嘴型 寬度
-                num = this.GetProgressBarValue(pSelectFaceMode.mouthWidth, pSelectFaceMode.mouthNarrow);
+                progressValue = this.GetProgressBarValue(pSelectFaceMode.mouthWidth, pSelectFaceMode.mouthNarrow);
                 break;
 
             case 10:
                 // 下巴 長度
-                num = this.GetProgressBarValue(pSelectFaceMode.chinLong, pSelectFaceMode.chinShort);
+                progressValue = this.GetProgressBarValue(pSelectFaceMode.chinLong, pSelectFaceMode.chinShort);
                 break;
 
 
@@ -381,7 +381,7 @@ public class GameFaceController : MonoBehaviour
                 break;
         }
 
-        return num;
+        return progressValue;
     }
 
 
@@ -392,33 +392,33 @@ public class GameFaceController : MonoBehaviour
     /// </summary>
     private float GetProgressBarValue(float pLittleValue, float pBigValue)
     {
-        float num;
+        float progressValue;
 
         if (pLittleValue != 0)
         {
             // A non-zero first value takes priority and maps onto the lower half. Example: 40
             // gives 0.5 - 40/200 = 0.3, and -100 gives 1.0, which the clamp keeps.
-            num = 0.5f - (pLittleValue / 200);
+            progressValue = 0.5f - (pLittleValue / 200);
         }
         else
         {
             // With the first value zero, the second maps -100..100 onto 0..1. Example: 60 gives
             // 160/200 = 0.8, and 0 gives 0.5, the slider centre.
-            num = (pBigValue + 100) / 200f;
+            progressValue = (pBigValue + 100) / 200f;
         }
 
         // Clamp to the slider range 0..1, so magnitudes past 100 pin to an end instead of leaving
         // the bar.
-        if (num > 1f)
+        if (progressValue > 1f)
         {
             return 1f;
         }
-        if (num < 0f)
+        if (progressValue < 0f)
         {
             return 0f;
         }
 
-        return num;
+        return progressValue;
     }
 
     #endregion
