@@ -136,7 +136,7 @@ public class GameUISelectFaceButton : GameUISpriteIDButton
 
         // Negating the parent's local position moves the popup to the parent's local origin point,
         // as seen from the parent.
-        Vector3 targetPos = new Vector3(-mSelectFaceTrans.transform.localPosition.x, -mSelectFaceTrans.transform.localPosition.y, 0);
+        Vector3 targetPos = new Vector3(-mSelectFaceTrans.localPosition.x, -mSelectFaceTrans.localPosition.y, 0);
 
         iTween.ScaleTo(mSelectFacePopupObject, Vector3.one, mTweenTime);
         iTween.MoveTo(mSelectFacePopupObject, iTween.Hash("position", targetPos, "islocal", true, "time", mTweenTime, "easetype", iTween.EaseType.easeOutSine));
@@ -200,9 +200,9 @@ public class GameUISelectFaceButton : GameUISpriteIDButton
 
     void OnSpriteButtonClicked(TallenorUIWidget<TallenorUISpriteButtonData> pButton)
     {
-        IGameUIButtonIdentifier target = (IGameUIButtonIdentifier)pButton;
+        IGameUIButtonIdentifier buttonIdentifier = (IGameUIButtonIdentifier)pButton;
 
-        switch (target.ButtonId)
+        switch (buttonIdentifier.ButtonId)
         {
             case GameButtonId.Common_Close:
                 HideSelectFacePopup();
@@ -218,10 +218,10 @@ public class GameUISelectFaceButton : GameUISpriteIDButton
                 
                 mHasSelectFace = true;
 
-                SelectFaceButton target2 = pButton.GetComponent<SelectFaceButton>();
-                UpdateSelectFaceState(target2.gameSelectFaceType);
+                SelectFaceButton faceButton = pButton.GetComponent<SelectFaceButton>();
+                UpdateSelectFaceState(faceButton.gameSelectFaceType);
 
-                mData.SelectedFaceType = target2.gameSelectFaceType;
+                mData.SelectedFaceType = faceButton.gameSelectFaceType;
                 
                 StartCoroutine( UpdateCharacterInfo() );
                 UpdateFaceSprite();
